@@ -235,7 +235,7 @@ public class GameController2 : MonoBehaviour {
     }
 
     //îęîí÷čë ďđîőîćäĺíčĺ ěčńńčč
-    public void MissionCompleted(float delay)
+    public void MissionCompleted(float delay = 0)
     {
         guiCtrl.ShowMessage("Completed");
         gamestate = Gamestate.FreeRide;

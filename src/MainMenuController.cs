@@ -12,7 +12,7 @@ public class MainMenuController : MonoBehaviour {
         // Without an AdsManager the button keeps its scene state.
         if (AdsManager.Instance)
         {
-            if (AdsManager.Instance.market == Market.GOOGLE_PLAY)
+            if (AdsManager.Instance.market == Market.GooglePlay)
             {
                 tryOurGamesBtn.SetActive(true);
             }
@@ -69,6 +69,13 @@ public class MainMenuController : MonoBehaviour {
         }
         
     }
+
+	// sent by Level.OnBtnLevel: opens that level through the loading scene
+	public void OnBtnLevelPressed(GameObject level)
+    {
+		PlayerPrefs.SetString (Constants.SCENE_TO_LOAD_PREF, level.GetComponent<Level>().levelName);
+		Application.LoadLevel (Constants.LOAD_SCENE);
+	}
 
 	public void OnBtnGarage()
     {
