@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part, which Unity's player would play: registers the scenes and the cars, starts in the menu,
+/// runs frames and takes typed commands.
+/// </summary>
+public static class Host {
+
+	public const float FrameTime = 0.02f;
+	public const string Commands =
+		"Commands: wait SECONDS | click OBJECT METHOD [ARG] | key KEY | enter OBJECT | leave OBJECT | touch X Y | release | show [OBJECT]";
+
+	public static string bundleIdentifier = "";
+	public static Market market = Market.GooglePlay;
+
+	static Dictionary<GameObject, GameObject> wires = new Dictionary<GameObject, GameObject>();
+
+	/// <summary>The button's OnClick calls methods of target.</summary>
+	public static void Wire(GameObject button, GameObject target) {
+		wires[button] = target;
+	}
+
+	/// <summary>Builds the assets, registers the scenes and loads the menu; the prefs are kept in prefsPath.</summary>
+	public static void Start(string prefsPath) {
+		PlayerPrefs.FilePath = prefsPath;
+		Time.timeScale = 1;
+		AudioListener.pause = false;
+		Engine.quit = false;
+		Assets.Load();
+		Scene(Constants.MENU_SCENE, Scenes.Menu);
+		Scene(Constants.LOAD_SCENE, Scenes.Loading);
+		Scene(Constants.GARAGE_SCENE, Scenes.Garage);
+		Scene(Constants.GAME_SCENE, Scenes.Game);
+		Engine.LoadScene(Constants.MENU_SCENE);
+		Engine.Frame(FrameTime);
+	}
+
+	static void Scene(string name, Action build) {
+		Engine.RegisterScene(name, () => {
+			wires.Clear();
+			build();
+		});
+	}
+
+	public static void Wait(float seconds) {
+		for(int i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0 && !Engine.quit; i--) {
+			Engine.Frame(FrameTime);
+		}
+	}
+
+	/// <summary>The first active scene object of that name.</summary>
+	public static GameObject Find(string name) {
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
+	}
+
+	/// <summary>The car that drives: the active Player-tagged car that is not kinematic.</summary>
+	public static GameObject Car() {
+		return GameObject.FindGameObjectsWithTag(Constants.PLAYER_TAG).FirstOrDefault(go => go.GetComponent<Rigidbody>() && !go.GetComponent<Rigidbody>().isKinematic);
+	}
+
+	/// <summary>Runs one command and then a frame (wait runs its own frames); false once the program has quit.</summary>
+	public static bool Run(string line) {
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if(words.Length == 0) {
+			return !Engine.quit;
+		}
+		string arg = words.Length > 1 ? words[1] : null;
+		float seconds;
+		switch(words[0]) {
+			case "wait":
+				if(arg != null && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+					Wait(seconds);
+				} else {
+					Engine.Print("Usage: wait SECONDS");
+				}
+				return !Engine.quit;
+			case "click":
+				if(words.Length < 3) {
+					Engine.Print("Usage: click OBJECT METHOD [ARG]");
+				} else {
+					Click(words[1], words[2], words.Length > 3 ? words[3] : null);
+				}
+				break;
+			case "key":
+				KeyCode key;
+				if(arg != null && Enum.TryParse(arg, true, out key)) {
+					Input.PressKey(key);
+				} else {
+					Engine.Print("Keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode)).Skip(1)));
+				}
+				break;
+			case "enter":
+			case "leave":
+				Trigger(arg, words[0] == "enter");
+				break;
+			case "touch":
+				float x, y;
+				if(words.Length > 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+					Input.SetPointer(true, new Vector3(x, y, 0));
+				} else {
+					Engine.Print("Usage: touch X Y");
+				}
+				break;
+			case "release":
+				Input.SetPointer(false, Input.mousePosition);
+				break;
+			case "show":
+				Show(arg);
+				return true;
+			default:
+				Engine.Print(Commands);
+				return true;
+		}
+		Engine.Frame(FrameTime);
+		return !Engine.quit;
+	}
+
+	// A button press: refused for an inactive object or a Button that is not interactable. SetActive is the
+	// object's own; any other method is sent to the object its OnClick calls.
+	static void Click(string name, string method, string arg) {
+		GameObject go = Find(name);
+		if(!go) {
+			Engine.Print("Refused: no active object named " + name);
+			return;
+		}
+		Button button = go.GetComponent<Button>();
+		if(button && !button.interactable) {
+			Engine.Print("Refused: " + name + " is not interactable");
+			return;
+		}
+		if(method == "SetActive") {
+			go.SetActive(arg != "false");
+			return;
+		}
+		GameObject target = wires.ContainsKey(go) ? wires[go] : go;
+		if(arg == null) {
+			target.SendMessage(method);
+			return;
+		}
+		MethodInfo m = target.GetComponents<MonoBehaviour>()
+			.SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == 1);
+		Type type = m == null ? typeof(string) : m.GetParameters()[0].ParameterType;
+		try {
+			target.SendMessage(method, type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture));
+		} catch(FormatException) {
+			Engine.Print("Refused: " + method + " takes " + type.Name);
+		}
+	}
+
+	// Drives the car into or out of a trigger: the car is moved to it and the trigger's scripts get the message.
+	static void Trigger(string name, bool enter) {
+		GameObject trigger = name == null ? null : Find(name);
+		GameObject car = Car();
+		if(!trigger || !car) {
+			Engine.Print(!car ? "Refused: no car can drive" : "Refused: no active object named " + name);
+			return;
+		}
+		if(enter) {
+			car.transform.position = trigger.transform.position;
+		}
+		trigger.SendMessage(enter ? "OnTriggerEnter" : "OnTriggerExit", car.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+	}
+
+	static void Show(string name) {
+		GameObject only = name == null ? null : Find(name);
+		if(name != null && !only) {
+			Engine.Print("No active object named " + name);
+			return;
+		}
+		IEnumerable<GameObject> roots = only ? new[] { only } : UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject);
+		Engine.Print("Scene " + Application.loadedLevelName);
+		foreach(GameObject go in roots) {
+			Show(go, "  ");
+		}
+	}
+
+	static void Show(GameObject go, string indent) {
+		var sb = new StringBuilder(indent + go.name);
+		Text text = go.GetComponent<Text>();
+		if(text && text.text != "") {
+			sb.Append(" \"" + text.text + "\"");
+		}
+		Image image = go.GetComponent<Image>();
+		if(image && image.sprite) {
+			sb.Append(" sprite=" + image.sprite.name);
+		}
+		Graphic graphic = go.GetComponent<Graphic>();
+		if(graphic && graphic.color != Color.white) {
+			sb.Append(" color=" + graphic.color);
+		}
+		Button button = go.GetComponent<Button>();
+		if(button && !button.interactable) {
+			sb.Append(" (not interactable)");
+		}
+		Renderer renderer = go.GetComponent<Renderer>();
+		if(renderer && renderer.sharedMaterial) {
+			sb.Append(" material=" + renderer.sharedMaterial.name + " " + renderer.sharedMaterial.color);
+		}
+		if(go.transform.position != Vector3.zero) {
+			sb.Append(" at " + go.transform.position);
+		}
+		Engine.Print(sb.ToString());
+		foreach(Transform child in go.transform) {
+			if(child.gameObject.activeSelf) {
+				Show(child.gameObject, indent + "  ");
+			}
+		}
+	}
+
+	public static void Main(string[] args) {
+		string prefs = "PlayerPrefs.txt";
+		for(int i = 0; i + 1 < args.Length; i += 2) {
+			if(args[i] == "--prefs") prefs = args[i + 1];
+			else if(args[i] == "--bundle") bundleIdentifier = args[i + 1];
+			else if(args[i] == "--market") market = (Market)Enum.Parse(typeof(Market), args[i + 1], true);
+		}
+		Engine.Print(Commands);
+		Start(prefs);
+		string line;
+		while((line = Console.ReadLine()) != null && Run(line)) {
+		}
+	}
+}
