@@ -33,14 +33,14 @@ public static class Scenes {
 		return go;
 	}
 
-	static GameObject Main() {
+	static GameObject MainObject() {
 		GameObject main = Make("MAIN");
 		main.tag = Constants.MAIN_TAG;
 		return main;
 	}
 
 	public static void Menu() {
-		GameObject main = Main();
+		GameObject main = MainObject();
 		MainMenuController menu = main.AddComponent<MainMenuController>();
 		menu.bundleIdentifier = Host.bundleIdentifier;
 		Transform canvas = Make("Canvas").transform;
@@ -76,7 +76,7 @@ public static class Scenes {
 	}
 
 	public static void Garage() {
-		GameObject main = Main();
+		GameObject main = MainObject();
 		GarageController garage = main.AddComponent<GarageController>();
 		GarageGUIController gui = main.AddComponent<GarageGUIController>();
 		main.AddComponent<PlayerMoney>();
@@ -125,7 +125,7 @@ public static class Scenes {
 	}
 
 	public static void Game() {
-		GameObject main = Main();
+		GameObject main = MainObject();
 		GameController2 game = main.AddComponent<GameController2>();
 		GuiController2 gui = main.AddComponent<GuiController2>();
 		main.AddComponent<TuningController>();
