@@ -30,9 +30,7 @@ public static class Host {
 	/// <summary>Builds the assets, registers the scenes and loads the menu; the prefs are kept in prefsPath.</summary>
 	public static void Start(string prefsPath) {
 		PlayerPrefs.FilePath = prefsPath;
-		Time.timeScale = 1;
-		AudioListener.pause = false;
-		Engine.quit = false;
+		Engine.Reset();
 		Assets.Load();
 		Scene(Constants.MENU_SCENE, Scenes.Menu);
 		Scene(Constants.LOAD_SCENE, Scenes.Loading);
@@ -65,60 +63,28 @@ public static class Host {
 		return GameObject.FindGameObjectsWithTag(Constants.PLAYER_TAG).FirstOrDefault(go => go.GetComponent<Rigidbody>() && !go.GetComponent<Rigidbody>().isKinematic);
 	}
 
-	/// <summary>Runs one command and then a frame (wait runs its own frames); false once the program has quit.</summary>
+	/// <summary>Runs one command in a frame (wait runs its own frames); false once the program has quit.</summary>
 	public static bool Run(string line) {
 		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		float seconds, x = 0, y = 0;
 		if(words.Length == 0) {
-			return !Engine.quit;
+		} else if(words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+			Wait(seconds);
+		} else if(words[0] == "show") {
+			Show(words.Length > 1 ? words[1] : null);
+		} else if(words[0] == "click" && words.Length > 2) {
+			Engine.Frame(FrameTime, () => Click(words[1], words[2], words.Length > 3 ? words[3] : null));
+		} else if(words[0] == "key" && words.Length > 1 && Enum.IsDefined(typeof(KeyCode), words[1])) {
+			Engine.Frame(FrameTime, () => Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])));
+		} else if((words[0] == "enter" || words[0] == "leave") && words.Length > 1) {
+			Engine.Frame(FrameTime, () => Trigger(words[1], words[0] == "enter"));
+		} else if(words[0] == "touch" && words.Length > 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+			Engine.Frame(FrameTime, () => Input.SetPointer(true, new Vector3(x, y, 0)));
+		} else if(words[0] == "release") {
+			Engine.Frame(FrameTime, () => Input.SetPointer(false, Input.mousePosition));
+		} else {
+			Engine.Print(Commands + "; keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode)).Skip(1)));
 		}
-		string arg = words.Length > 1 ? words[1] : null;
-		float seconds;
-		switch(words[0]) {
-			case "wait":
-				if(arg != null && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
-					Wait(seconds);
-				} else {
-					Engine.Print("Usage: wait SECONDS");
-				}
-				return !Engine.quit;
-			case "click":
-				if(words.Length < 3) {
-					Engine.Print("Usage: click OBJECT METHOD [ARG]");
-				} else {
-					Click(words[1], words[2], words.Length > 3 ? words[3] : null);
-				}
-				break;
-			case "key":
-				KeyCode key;
-				if(arg != null && Enum.TryParse(arg, true, out key)) {
-					Input.PressKey(key);
-				} else {
-					Engine.Print("Keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode)).Skip(1)));
-				}
-				break;
-			case "enter":
-			case "leave":
-				Trigger(arg, words[0] == "enter");
-				break;
-			case "touch":
-				float x, y;
-				if(words.Length > 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
-					Input.SetPointer(true, new Vector3(x, y, 0));
-				} else {
-					Engine.Print("Usage: touch X Y");
-				}
-				break;
-			case "release":
-				Input.SetPointer(false, Input.mousePosition);
-				break;
-			case "show":
-				Show(arg);
-				return true;
-			default:
-				Engine.Print(Commands);
-				return true;
-		}
-		Engine.Frame(FrameTime);
 		return !Engine.quit;
 	}
 

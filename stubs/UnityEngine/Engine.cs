@@ -59,6 +59,18 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>As when the program starts again: no scene object, coroutine or invoke is left; assets stay.</summary>
+		public static void Reset() {
+			foreach (GameObject go in SceneObjects().Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
+			coroutines.Clear();
+			invokes.Clear();
+			toDestroy.Clear();
+			pendingScene = null;
+			quit = false;
+			Time.timeScale = 1;
+			AudioListener.pause = false;
+		}
+
 		/// <summary>Runs build with no message sent, as while a scene or an asset is built.</summary>
 		public static void Build(Action build) {
 			hold++;
@@ -69,8 +81,11 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Runs one frame of dt seconds: Start, Update, invokes, coroutines, LateUpdate, destruction, level load.</summary>
-		public static void Frame(float dt) {
+		/// <summary>
+		/// Runs one frame of dt seconds: Start, then the host's input (as the UI's events run in Unity), Update,
+		/// invokes, coroutines, LateUpdate, destruction, level load.
+		/// </summary>
+		public static void Frame(float dt, Action input = null) {
 			frame++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -81,6 +96,7 @@ namespace UnityEngine {
 					Message(b, "Start");
 				}
 			}
+			if (input != null) input();
 			foreach (MonoBehaviour b in all) {
 				if (b.live && b.started && !b.destroyed) Message(b, "Update");
 			}
