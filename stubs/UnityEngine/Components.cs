@@ -106,6 +106,5 @@ namespace UnityEngine {
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float f; return floats.TryGetValue(name, out f) ? f : 0; }
 	}
 }
