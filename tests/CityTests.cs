@@ -7,11 +7,6 @@ public class CityTests : HostTest {
 
 	GameController2 game;
 
-	void OpenCity() {
-		Start();
-		Run("click BtnPlay OnBtnPlay", "wait 2.1", "click BtnControl0 SetControlType 0");
-		game = Get<GameController2>("MAIN");
-	}
 
 	MissionDefinition Definition(int num) {
 		return Get<MissionPoint>("MissionPoint" + num).mission.GetComponent<MissionDefinition>();
@@ -24,7 +19,7 @@ public class CityTests : HostTest {
 	[Fact]
 	public void TheSelectedCarStartsAtTheStartPointAndMissionPointsTakeDistinctPlaces() {
 		PlayerPrefs.SetInt("Mission1Complete", 1);
-		OpenCity();
+		game = OpenCity();
 		Assert.Equal(Find("StartPoint").transform.position, Find("Car_01(Clone)").transform.position);
 		Assert.Equal(Gamestate.FreeRide, game.gamestate);
 		Assert.Null(Find("MissionPoint1"));
@@ -49,7 +44,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void PauseFreezesTheGameOffersSkipOnlyInAMissionAndIsIgnoredOnTheMissionPanel() {
-		OpenCity();
+		game = OpenCity();
 		Run("key Escape");
 		Assert.NotNull(Find("PauseGui"));
 		Assert.Null(Find("BtnSkipMission"));
@@ -73,7 +68,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void AMissionPointStopsTheCarAndShowsItsPanelUntilQuit() {
-		OpenCity();
+		game = OpenCity();
 		Run("enter MissionPoint4", "wait 1.3");
 		Assert.False(Get<MeshRenderer>("MissionPoint4").enabled);
 		Assert.False(Find("MissionPoint4").transform.GetChild(0).gameObject.activeSelf);
@@ -90,7 +85,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void ATimedMissionCountsDownThenRunsItsTimerUntilFailed() {
-		OpenCity();
+		game = OpenCity();
 		Definition(1).timeToWin = 5;
 		Run("enter MissionPoint1", "click BtnApply OnBtnApplyMissionGui");
 		Assert.Equal(Gamestate.Mission, game.gamestate);
@@ -112,7 +107,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void AnUntimedMissionHasNoCountdownAndAllowsAds() {
-		OpenCity();
+		game = OpenCity();
 		Assert.True(game.CanShowAds());
 		Run("enter MissionPoint2", "click BtnApply OnBtnApplyMissionGui", "wait 2");
 		Assert.True(game.CanShowAds());
@@ -122,7 +117,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void CompletingAOneTimeMissionPaysKeepsItsMarkerHiddenAndAsksForAnAd() {
-		OpenCity();
+		game = OpenCity();
 		Run("enter MissionPoint1", "click BtnApply OnBtnApplyMissionGui", "wait 3.5");
 		for(int i = 0; i < 12 && game.gamestate == Gamestate.Mission; i++) {
 			Run("enter Checkpoint(Clone)");
@@ -137,14 +132,14 @@ public class CityTests : HostTest {
 		Assert.Equal(8, ActiveMissionPoints());
 		Assert.Null(Find("MissionPoint1"));
 
-		OpenCity();
+		game = OpenCity();
 		Assert.Null(Find("MissionPoint1"));
 		Assert.Equal(500, game.money.GetMoney());
 	}
 
 	[Fact]
 	public void SkipEndsTheMissionThroughItsDoFinish() {
-		OpenCity();
+		game = OpenCity();
 		Run("enter MissionPoint9", "click BtnApply OnBtnApplyMissionGui", "key Escape", "click BtnSkipMission OnBtnSkipMission", "wait 0.1");
 		Assert.Equal("Mission  Skipped", Get<Text>("Message").text);
 		Assert.Equal(Gamestate.FreeRide, game.gamestate);
@@ -156,7 +151,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void ActionRepairsHornSirenaCameraAndRewindDriveTheCar() {
-		OpenCity();
+		game = OpenCity();
 		Mesh body = Find("Body").GetComponent<MeshFilter>().mesh;
 		body.vertices[1] = new Vector3(0, 0.2f, 0);
 		Get<GuiController2>("MAIN").actionBtn.gameObject.SetActive(true);
@@ -193,7 +188,7 @@ public class CityTests : HostTest {
 
 	[Fact]
 	public void TheSteeringWheelTurnsByDragAndComesBackWhenReleased() {
-		OpenCity();
+		game = OpenCity();
 		Run("touch 150 250", "touch 250 150");
 		Assert.Equal("Input value: 0.45 Angle value: 90 Pressed: True", Get<Text>("DebugInfo").text);
 		Run("release", "wait 1");

@@ -23,6 +23,13 @@ public abstract class HostTest : IDisposable {
 		Host.Start(prefs);
 	}
 
+	/// <summary>Menu, Play, and the first control layout chosen in the city.</summary>
+	protected GameController2 OpenCity() {
+		Start();
+		Run("click BtnPlay OnBtnPlay", "wait 2.1", "click BtnControl0 SetControlType 0");
+		return Get<GameController2>("MAIN");
+	}
+
 	protected void Run(params string[] lines) {
 		foreach(string line in lines) {
 			Host.Run(line);

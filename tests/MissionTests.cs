@@ -9,9 +9,7 @@ public class MissionTests : HostTest {
 	GameController2 game;
 
 	GameObject StartMission(int num) {
-		Start();
-		Run("click BtnPlay OnBtnPlay", "wait 2.1", "click BtnControl0 SetControlType 0");
-		game = Get<GameController2>("MAIN");
+		game = OpenCity();
 		GameObject mission = Get<MissionPoint>("MissionPoint" + num).mission;
 		Run("enter MissionPoint" + num, "wait 1.3", "click BtnApply OnBtnApplyMissionGui", "wait 0.1");
 		return mission;
