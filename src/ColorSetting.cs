@@ -18,7 +18,7 @@ public class ColorSetting : MonoBehaviour {
 	public bool runeShader;
 	
 	int newColor, oldColor;
-	bool firstPaint;
+	bool firstPaint = true;
 
 	void Start() {
 		PaintCar();
@@ -68,7 +68,6 @@ public class ColorSetting : MonoBehaviour {
 	}
 	
 	public void SetColor() {		
-		firstPaint = true;
 		oldColor = newColor;
 		newColor = Random.Range(0, carColors.Length);
 		if(firstPaint == true) {

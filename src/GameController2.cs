@@ -159,7 +159,7 @@ public class GameController2 : MonoBehaviour {
     //"ďóńę" ěŕříčíű
     public void EnableCar()
     {
-        // If SetKinematic is still pending it will make the car kinematic again after this call.
+        StopCoroutine("SetKinematic");
         Rigidbody rb = curCar.GetComponent<Rigidbody>();
         rb.isKinematic = false;
     }
@@ -293,6 +293,7 @@ public class GameController2 : MonoBehaviour {
     void SetStateFreeRide()
     {
         gamestate = Gamestate.FreeRide;
+        countdown.enabled = false;
         timer.enabled = false;
         timer.HideTimer();
 

@@ -22,6 +22,12 @@ public class GarageGUIController : MonoBehaviour {
     public Text moneyTxt;
 
     private string prefacePrice = "price : ";
+    private Color moneyColor;
+
+    void Awake()
+    {
+        moneyColor = moneyTxt.color;
+    }
 
     /// <summary>
     /// A locked car shows price, buy button and lock icon; an open one shows select, and
@@ -80,18 +86,17 @@ public class GarageGUIController : MonoBehaviour {
     public void ShowMoney(string message, Color clr)
     {
         moneyTxt.text = message;
-        // The coroutine restores the color it finds at start, so a second call within 1 second
-        // keeps the temporary color for good.
+        // A newer change shows its color for a full second; the text then gets its own color back.
+        StopCoroutine("ChangeColor");
         StartCoroutine("ChangeColor", clr);
     }
 
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyTxt.color;
         moneyTxt.color = clr;
 
         yield return new WaitForSeconds(1f);
 
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 }

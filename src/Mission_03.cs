@@ -155,6 +155,7 @@ public class Mission_03 : Mission {
 
         gameCtrl.cam.SendMessage("SetTarget", gameCtrl.curCar.transform);
         gameCtrl.EnableCar();
+        gameCtrl.OpenServiceDoor();
 
         carStuffs.DoorClap();
 

@@ -180,6 +180,7 @@ public class Mission_04 : Mission {
         
         gameCtrl.cam.SendMessage("SetTarget", gameCtrl.curCar.transform);
         gameCtrl.EnableCar();
+        gameCtrl.OpenServiceDoor();
 
         carStuffs.DoorClap();
 

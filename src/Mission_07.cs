@@ -17,8 +17,12 @@ public class Mission_07 : Mission {
 
     private void MissionStarted() {
         // Each child counts as one monument, so the mission's children set the total.
-        foreach(Transform ckpt in transform)
+        checkpoints.Clear();
+        findedCount = 0;
+        foreach(Transform ckpt in transform) {
+            ckpt.gameObject.SetActive(true);
             checkpoints.Add(ckpt);
+        }
 
         summaryCount = checkpoints.Count;
 

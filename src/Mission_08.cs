@@ -16,6 +16,9 @@ public class Mission_08 : Mission {
     private void MissionStarted() {
         guiCtrl.ShowMessage("Find  lost  dog");
 
+        finded = false;
+        dog.SetActive(true);
+
         guiCtrl.actionBtn.image.sprite = dogBtnPic;
 
         // Home stays hidden until the dog is picked up, so it cannot be reached first.

@@ -81,6 +81,9 @@ public class CityTests : HostTest {
 		Assert.False(game.curCar.GetComponent<Rigidbody>().isKinematic);
 		Run("leave MissionPoint4");
 		Assert.True(Get<MeshRenderer>("MissionPoint4").enabled);
+
+		Run("enter MissionPoint2", "wait 0.3", "click BtnQuit OnBtnQuitMissionGui", "wait 2");
+		Assert.False(game.curCar.GetComponent<Rigidbody>().isKinematic);
 	}
 
 	[Fact]

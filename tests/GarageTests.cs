@@ -77,7 +77,9 @@ public class GarageTests : HostTest {
 		Run("click BtnFreeCoins OnBtnFreeCoins", "click BtnReward FreeCoinsReward");
 		Assert.Equal("1000", Get<Text>("MoneyTxt").text);
 		Assert.Equal(Color.green, Get<Text>("MoneyTxt").color);
-		Run("wait 1.1");
+		Run("wait 0.5", "click BtnFreeCoins OnBtnFreeCoins", "click BtnReward FreeCoinsReward", "wait 0.6");
+		Assert.Equal(Color.green, Get<Text>("MoneyTxt").color);
+		Run("wait 0.5");
 		Assert.Equal(Color.white, Get<Text>("MoneyTxt").color);
 		Run("click BtnVideo OnBtnShowRewardedVideo");
 		Assert.NotNull(Find("DialogNoVideo"));
@@ -122,8 +124,10 @@ public class GarageTests : HostTest {
 	[Fact]
 	public void PartsAndColourAreSavedPerCarAndAppliedInTheGame() {
 		PlayerPrefs.SetInt(Constants.OPEN_CAR_PREF + "1", 1);
+		PlayerPrefs.SetString(Constants.INSTALLED_PARTS_PREF + "1", "100000000");
 		OpenGarage();
 		Run("click BtnPart1 OnBtnPart 1", "click BtnColor2 OnBtnColor 2", "click BtnNext OnBtnNext");
+		Assert.NotNull(Find("SportBumper(Clone)"));
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + "0"));
 		Assert.Equal(2, PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF + "0"));
 		Run("click BtnColor3 OnBtnColor 3", "click BtnPrev OnBtnPrev");

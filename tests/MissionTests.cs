@@ -106,6 +106,12 @@ public class MissionTests : HostTest {
 		Color playerPaint = Find("Body").GetComponent<Renderer>().material.GetColor("_Color");
 		Assert.Contains(stolen.GetComponent<ColorSetting>().carColor, Assets.palette);
 		Assert.Equal(Index("TheftStop", Find("StopPoint(Clone)").transform.position), Index("TheftParking", stolen.transform.position));
+		ColorSetting paint = stolen.GetComponent<ColorSetting>();
+		for(int i = 0; i < 20; i++) {
+			Color before = paint.carColor;
+			paint.SetColor();
+			Assert.NotEqual(before, paint.carColor);
+		}
 		Act("StopPoint(Clone)", 1.5f);
 		Assert.Equal(stolen.transform, Get<CarCamera>("Camera").target);
 		Assert.False(game.curCar.GetComponent<CarController>().readUserInput);
@@ -187,32 +193,39 @@ public class MissionTests : HostTest {
 	}
 
 	[Fact]
-	public void PhotosOfEveryMonumentComplete() {
+	public void PhotosOfEveryMonumentCompleteAgainOnEachRun() {
 		StartMission(7);
 		Run("enter Monument0");
 		Assert.NotNull(Find("BtnAction"));
 		Run("leave Monument0");
 		Assert.Null(Find("BtnAction"));
-		for(int i = 0; i < 4; i++) {
-			Run("enter Monument" + i, "click BtnAction OnBtnAction", "wait 1.5");
-			Assert.Null(Find("Monument" + i));
-			if(i < 3) {
-				Assert.Equal((i + 1) + "  of  4  dice  finded", Message());
+		for(int run = 1; run <= 2; run++) {
+			for(int i = 0; i < 4; i++) {
+				Run("enter Monument" + i, "click BtnAction OnBtnAction", "wait 1.5");
+				Assert.Null(Find("Monument" + i));
+				if(i < 3) {
+					Assert.Equal((i + 1) + "  of  4  dice  finded", Message());
+				}
 			}
+			Run("wait 1");
+			AssertCompleted(400 * run);
+			Run("enter MissionPoint7", "wait 1.3", "click BtnApply OnBtnApplyMissionGui", "wait 0.1");
 		}
-		Run("wait 1");
-		AssertCompleted(400);
 	}
 
 	[Fact]
-	public void TheLostDogIsTakenHome() {
+	public void TheLostDogIsTakenHomeOnEachRun() {
 		StartMission(8);
-		Assert.Null(Find("DogHome"));
-		Run("enter Dog", "click BtnAction OnBtnAction", "wait 1.5");
-		Assert.Null(Find("Dog"));
-		Assert.Equal(Find("DogHome").transform, Get<Navigator>("Navigator").target);
-		Act("DogHome", 1.3f);
-		AssertCompleted(300);
+		for(int run = 1; run <= 2; run++) {
+			Assert.Equal("Find  lost  dog", Message());
+			Assert.Null(Find("DogHome"));
+			Run("enter Dog", "click BtnAction OnBtnAction", "wait 1.5");
+			Assert.Null(Find("Dog"));
+			Assert.Equal(Find("DogHome").transform, Get<Navigator>("Navigator").target);
+			Act("DogHome", 1.3f);
+			AssertCompleted(300 * run);
+			Run("enter MissionPoint8", "wait 1.3", "click BtnApply OnBtnApplyMissionGui", "wait 0.1");
+		}
 	}
 
 	[Fact]
@@ -230,7 +243,13 @@ public class MissionTests : HostTest {
 	public void SkipEndsEveryMissionCleanly() {
 		for(int num = 1; num <= 9; num++) {
 			GameObject mission = StartMission(num);
-			Run("wait 1.5", "key Escape", "click BtnSkipMission OnBtnSkipMission", "wait 0.1");
+			if(num == 3 || num == 4) {
+				Act("StopPoint(Clone)", 1.5f);
+				Run("enter StopPoint(Clone)", "wait 0.1", "click BtnAction OnBtnAction");
+			}
+			Run("wait 1.5", "key Escape", "click BtnSkipMission OnBtnSkipMission", "wait 3");
+			Assert.Null(Find("ClosedDoor"));
+			Assert.Equal("", Get<Text>("Countdown").text);
 			Assert.Equal(Gamestate.FreeRide, game.gamestate);
 			Assert.False(mission.activeSelf);
 			Assert.Null(Find("Navigator"));

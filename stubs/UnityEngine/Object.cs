@@ -209,7 +209,16 @@ namespace UnityEngine {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? new object[0] : Engine.Args(value)));
+			Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? new object[0] : Engine.Args(value)));
+			c.name = methodName;
+			return c;
+		}
+
+		// Stops every coroutine of this behaviour that was started by that method name.
+		public void StopCoroutine(string methodName) {
+			foreach (Coroutine c in Engine.coroutines) {
+				if (c.owner == this && c.name == methodName) c.done = true;
+			}
 		}
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time }); }
@@ -219,6 +228,7 @@ namespace UnityEngine {
 	public sealed class Coroutine {
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
+		internal string name;
 		internal float resumeAt;
 		internal int stepFrame;
 		internal bool done;
