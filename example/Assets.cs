@@ -154,6 +154,7 @@ public static class Assets {
 		stuffs.policeHornSound = Make("PoliceHorn", t).AddComponent<AudioSource>();
 		stuffs.doorClapSound = Make("DoorClap", t).AddComponent<AudioSource>();
 		stuffs.sirenaSound = Make("Sirena", t).AddComponent<AudioSource>();
+		blinker.sirenaSound = stuffs.sirenaSound;
 
 		CarLocked carLocked = car.AddComponent<CarLocked>();
 		carLocked.carLocked = isGarage && index > 0;

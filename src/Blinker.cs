@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The police lights: while on, they take turns every interval seconds of game time.
+/// The police lights and the siren: while on, the siren sounds and the lights take turns every interval seconds of
+/// game time. Both stop when the police object turns off.
 /// </summary>
 public class Blinker : MonoBehaviour {
 
 	public GameObject[] lights;
+	public AudioSource sirenaSound;
 	public float interval = 0.3f;
 
 	bool blinking;
@@ -14,16 +16,23 @@ public class Blinker : MonoBehaviour {
 
 	public void OnOff() {
 		blinking = !blinking;
-		if(!blinking) {
+		if(blinking) {
+			sirenaSound.Play();
+		} else {
 			Stop();
 		}
 	}
 
 	public void Stop() {
 		blinking = false;
+		sirenaSound.Stop();
 		foreach(GameObject item in lights) {
 			item.SetActive(false);
 		}
+	}
+
+	void OnDisable() {
+		Stop();
 	}
 
 	void Update() {

@@ -38,12 +38,8 @@ public class CarStuffs : MonoBehaviour {
 		doorClapSound.Play();
 	}
 
+	// The blinker plays the siren with its lights.
 	public void Sirena() {
-		if(sirenaSound.isPlaying) {
-			sirenaSound.Stop();
-		} else {
-			sirenaSound.Play();
-		}
 		police.GetComponent<Blinker>().OnOff();
 	}
 

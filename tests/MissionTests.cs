@@ -112,7 +112,8 @@ public class MissionTests : HostTest {
 			paint.SetColor();
 			Assert.NotEqual(before, paint.carColor);
 		}
-		Act("StopPoint(Clone)", 1.5f);
+		Act("StopPoint(Clone)", 1.15f);
+		Assert.Equal(Color.black, Get<Image>("Fade").color);
 		Assert.Equal(stolen.transform, Get<CarCamera>("Camera").target);
 		Assert.False(game.curCar.GetComponent<CarController>().readUserInput);
 		Assert.True(stolen.GetComponent<CarController>().readUserInput);
@@ -157,9 +158,20 @@ public class MissionTests : HostTest {
 		Assert.NotNull(Find("Police"));
 		Assert.Equal(Assets.palette[1], body.material.GetColor("_Color"));
 		Assert.NotNull(Find("Crowd(Clone)"));
-		Run("enter StopPoint(Clone)", "wait 1.3", "click BtnAction OnBtnAction", "wait 0.3");
-		Assert.True(Find("RedLight") || Find("BlueLight"));
-		Run("wait 2");
+		AudioSource siren = game.curCar.GetComponent<CarStuffs>().sirenaSound;
+		void AssertSiren(bool on) {
+			Assert.Equal(on, siren.isPlaying);
+			Assert.Equal(on, Find("RedLight") || Find("BlueLight"));
+		}
+		Run("click BtnSirena OnBtnSirena", "wait 0.1");
+		AssertSiren(true);
+		Run("enter StopPoint(Clone)", "wait 1.3");
+		AssertSiren(false);
+		Run("click BtnAction OnBtnAction", "wait 0.3");
+		AssertSiren(true);
+		Run("wait 2", "click BtnSirena OnBtnSirena", "wait 0.1");
+		AssertSiren(false);
+		Run("click BtnSirena OnBtnSirena");
 		Assert.Null(Find("Crowd(Clone)"));
 		Assert.Equal(Flat(Find("PoliceDepartment").transform.position), Flat(Find("StopPoint(Clone)").transform.position));
 		Assert.Equal(Find("StopPoint(Clone)").transform, Get<Navigator>("Navigator").target);
@@ -167,6 +179,7 @@ public class MissionTests : HostTest {
 		AssertCompleted(600);
 		Assert.Equal(ownColour, body.material.GetColor("_Color"));
 		Assert.Null(Find("Police"));
+		Assert.False(siren.isPlaying);
 	}
 
 	[Fact]

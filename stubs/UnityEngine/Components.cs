@@ -98,7 +98,10 @@ namespace UnityEngine {
 			Engine.Print("Sound: " + name);
 		}
 
-		public void Stop() { playing = false; }
+		public void Stop() {
+			if (playing) Engine.Print("Sound stopped: " + name);
+			playing = false;
+		}
 	}
 
 	public class Animator : Behaviour {
