@@ -163,6 +163,7 @@ public static class Assets {
 
 		ColorSetting colorSetting = car.AddComponent<ColorSetting>();
 		colorSetting.carMaterial = paint;
+		colorSetting.carColor = palette[index];
 		colorSetting.carColors = palette;
 		colorSetting.colorableParts = new[] { body.transform, stockBumper.transform };
 		colorSetting.colorBtns = colorBtns;

@@ -21,10 +21,16 @@ public static class Host {
 	public static Market market = Market.GooglePlay;
 
 	static Dictionary<GameObject, GameObject> wires = new Dictionary<GameObject, GameObject>();
+	static Dictionary<GameObject, GameObject> closes = new Dictionary<GameObject, GameObject>();
 
 	/// <summary>The button's OnClick calls methods of target.</summary>
 	public static void Wire(GameObject button, GameObject target) {
 		wires[button] = target;
+	}
+
+	/// <summary>The second entry of the button's OnClick: after its call, panel turns off.</summary>
+	public static void WireClose(GameObject button, GameObject panel) {
+		closes[button] = panel;
 	}
 
 	/// <summary>Builds the assets, registers the scenes and loads the menu; the prefs are kept in prefsPath.</summary>
@@ -43,6 +49,7 @@ public static class Host {
 	static void Scene(string name, Action build) {
 		Engine.RegisterScene(name, () => {
 			wires.Clear();
+			closes.Clear();
 			build();
 		});
 	}
@@ -71,7 +78,7 @@ public static class Host {
 		} else if(words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
 			Wait(seconds);
 		} else if(words[0] == "show") {
-			Show(words.Length > 1 ? words[1] : null);
+			Engine.Frame(FrameTime, () => Show(words.Length > 1 ? words[1] : null));
 		} else if(words[0] == "click" && words.Length > 2) {
 			Engine.Frame(FrameTime, () => Click(words[1], words[2], words.Length > 3 ? words[3] : null));
 		} else if(words[0] == "key" && words.Length > 1 && Enum.IsDefined(typeof(KeyCode), words[1])) {
@@ -108,21 +115,31 @@ public static class Host {
 		GameObject target = wires.ContainsKey(go) ? wires[go] : go;
 		if(arg == null) {
 			target.SendMessage(method);
-			return;
+		} else {
+			MethodInfo m = target.GetComponents<MonoBehaviour>()
+				.SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == 1);
+			Type type = m == null ? typeof(string) : m.GetParameters()[0].ParameterType;
+			try {
+				target.SendMessage(method, type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture));
+			} catch(FormatException) {
+				Engine.Print("Refused: " + method + " takes " + type.Name);
+				return;
+			}
 		}
-		MethodInfo m = target.GetComponents<MonoBehaviour>()
-			.SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == 1);
-		Type type = m == null ? typeof(string) : m.GetParameters()[0].ParameterType;
-		try {
-			target.SendMessage(method, type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture));
-		} catch(FormatException) {
-			Engine.Print("Refused: " + method + " takes " + type.Name);
+		if(closes.ContainsKey(go)) {
+			closes[go].SetActive(false);
 		}
 	}
 
 	// Drives the car into or out of a trigger: the car is moved to it and the trigger's scripts get the message.
+	// The car is driven with the on-screen controls, so this is refused while no control layout is on screen.
 	static void Trigger(string name, bool enter) {
+		GuiController2 gui = UnityEngine.Object.FindObjectOfType<GuiController2>();
+		if(!gui || !new[] { gui.controlGUI1, gui.controlGUI2, gui.controlGUI3 }.Any(layout => layout.activeInHierarchy)) {
+			Engine.Print("Refused: no control layout on screen to drive with");
+			return;
+		}
 		GameObject trigger = name == null ? null : Find(name);
 		GameObject car = Car();
 		if(!trigger || !car) {
@@ -169,9 +186,19 @@ public static class Host {
 		Renderer renderer = go.GetComponent<Renderer>();
 		if(renderer && renderer.sharedMaterial) {
 			sb.Append(" material=" + renderer.sharedMaterial.name + " " + renderer.sharedMaterial.color);
+			if(renderer.sharedMaterial.mainTexture) {
+				sb.Append(" texture=" + renderer.sharedMaterial.mainTexture.name);
+			}
+			if(renderer.sharedMaterial.GetTexture("_Illum")) {
+				sb.Append(" _Illum=" + renderer.sharedMaterial.GetTexture("_Illum").name);
+			}
 		}
 		if(go.transform.position != Vector3.zero) {
 			sb.Append(" at " + go.transform.position);
+		}
+		string facing = go.transform.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture);
+		if(facing != "0.0" && facing != "360.0") {
+			sb.Append(" facing " + facing);
 		}
 		Engine.Print(sb.ToString());
 		foreach(Transform child in go.transform) {

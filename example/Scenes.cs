@@ -114,7 +114,7 @@ public static class Scenes {
 		gui.moneyTxt = Label("MoneyTxt", canvas);
 		gui.dialogBuying = Make("DialogBuying", canvas, 0, 0, 0, false);
 		Label("BuyingText", gui.dialogBuying.transform, "Buy this car?");
-		Btn("BtnBuyYes", gui.dialogBuying.transform, main);
+		Host.WireClose(Btn("BtnBuyYes", gui.dialogBuying.transform, main), gui.dialogBuying);
 		gui.dialogNoMoney = Make("DialogNoMoney", canvas, 0, 0, 0, false);
 		Label("NoMoneyText", gui.dialogNoMoney.transform, "Not enough money");
 		gui.dialogNoVideo = Make("DialogNoVideo", canvas, 0, 0, 0, false);
@@ -136,7 +136,7 @@ public static class Scenes {
 		game.startPoint = Make("StartPoint", null, 0, 0, 0).transform;
 		game.cam = Make("Camera");
 		cameraSwitch.carCamera = game.cam.AddComponent<CarCamera>();
-		game.navigator = Make("Navigator", null, 0, 3, 0);
+		game.navigator = Make("Navigator", game.cam.transform, 0, 3, 0);
 		game.navigator.AddComponent<Navigator>();
 		game.serviceDoor = Make("ServiceDoor", null, 300, 0, 300).AddComponent<ServiceDoor>();
 		game.serviceDoor.closedDoor = Make("ClosedDoor", game.serviceDoor.transform, 0, 0, 0, false);
@@ -173,9 +173,10 @@ public static class Scenes {
 		GameObject[] layouts = new GameObject[3];
 		for(int i = 0; i < 3; i++) {
 			layouts[i] = Make("ControlGUI" + (i + 1), canvas, 0, 0, 0, false);
-			foreach(string name in new[] { "BtnCamera", "BtnRewind", "BtnControls" }) {
+			foreach(string name in new[] { "BtnCamera", "BtnRewind" }) {
 				Btn(name, layouts[i].transform, main);
 			}
+			Host.WireClose(Btn("BtnControls", layouts[i].transform, main), layouts[i]);
 		}
 		gui.controlGUI1 = layouts[0];
 		gui.controlGUI2 = layouts[1];
