@@ -153,8 +153,7 @@ public static class Assets {
 		stuffs.hornSound = Make("Horn", t).AddComponent<AudioSource>();
 		stuffs.policeHornSound = Make("PoliceHorn", t).AddComponent<AudioSource>();
 		stuffs.doorClapSound = Make("DoorClap", t).AddComponent<AudioSource>();
-		stuffs.sirenaSound = Make("Sirena", t).AddComponent<AudioSource>();
-		blinker.sirenaSound = stuffs.sirenaSound;
+		blinker.sirenaSound = Make("Sirena", t).AddComponent<AudioSource>();
 
 		CarLocked carLocked = car.AddComponent<CarLocked>();
 		carLocked.carLocked = isGarage && index > 0;

@@ -13,7 +13,6 @@ public class CarStuffs : MonoBehaviour {
 	public AudioSource hornSound;
 	public AudioSource policeHornSound;
 	public AudioSource doorClapSound;
-	public AudioSource sirenaSound;
 
 	MeshFilter[] meshes;
 	Vector3[][] spawnShape;

@@ -175,7 +175,7 @@ public class CityTests : HostTest {
 		Assert.Null(Find("RedLight"));
 		Assert.NotNull(Find("BlueLight"));
 		Run("click BtnSirena OnBtnSirena");
-		Assert.False(game.curCar.GetComponent<CarStuffs>().sirenaSound.isPlaying);
+		Assert.False(game.curCar.GetComponent<CarStuffs>().police.GetComponent<Blinker>().sirenaSound.isPlaying);
 		Assert.Null(Find("BlueLight"));
 
 		Run("click BtnCamera ChangeCamera");

@@ -158,7 +158,7 @@ public class MissionTests : HostTest {
 		Assert.NotNull(Find("Police"));
 		Assert.Equal(Assets.palette[1], body.material.GetColor("_Color"));
 		Assert.NotNull(Find("Crowd(Clone)"));
-		AudioSource siren = game.curCar.GetComponent<CarStuffs>().sirenaSound;
+		AudioSource siren = game.curCar.GetComponent<CarStuffs>().police.GetComponent<Blinker>().sirenaSound;
 		void AssertSiren(bool on) {
 			Assert.Equal(on, siren.isPlaying);
 			Assert.Equal(on, Find("RedLight") || Find("BlueLight"));
