@@ -68,7 +68,7 @@ public class TuningController: MonoBehaviour {
 		usedCarPartCategories = null;
 		currentCar = car;
 		initComplete = false;
-		curCategoryIndex = curPartIndex = -1;
+		curCategoryIndex = curPartIndex = initColor = -1;
 		// A locked car hides every tuning panel and loads nothing.
 		if(car.GetComponent<CarLocked>().carLocked == false) {
 			categoriesPanel.gameObject.SetActive(true);

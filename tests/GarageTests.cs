@@ -125,8 +125,12 @@ public class GarageTests : HostTest {
 	public void PartsAndColourAreSavedPerCarAndAppliedInTheGame() {
 		PlayerPrefs.SetInt(Constants.OPEN_CAR_PREF + "1", 1);
 		PlayerPrefs.SetString(Constants.INSTALLED_PARTS_PREF + "1", "100000000");
+		PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF + "0", 0);
+		PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF + "1", 1);
 		OpenGarage();
 		Run("click BtnPart1 OnBtnPart 1", "click BtnColor2 OnBtnColor 2", "click BtnNext OnBtnNext");
+		Get<TuningController>("Tuning").RestoreColor();
+		Assert.Equal(Assets.palette[1], Paint("Body"));
 		Assert.NotNull(Find("SportBumper(Clone)"));
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + "0"));
 		Assert.Equal(2, PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF + "0"));
