@@ -55,7 +55,10 @@ public class GuiController2 : MonoBehaviour {
     // start coroutine display of information messages on the screen
     public void ShowMessage(string msg)
     {
-        // Overlapping calls run side by side; an earlier one may clear or fade a newer message.
+        // A newer message stops the earlier one's fade and clear, so it is shown for its full time.
+        StopCoroutine("ShowMessageCoroutine");
+        message.DOKill();
+        message.DOFade(1, 0);
         StartCoroutine("ShowMessageCoroutine", msg);
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for the DOTween library (DG.Tweening), not the library itself: only DOFade on a UI graphic,
-// run in game time on the graphic's object. A newer DOFade on the same graphic replaces the running one.
+// Stand-in for the DOTween library (DG.Tweening), not the library itself: only DOFade and DOKill on a UI
+// graphic, run in game time on the graphic's object. A newer DOFade on the same graphic replaces the running one.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,14 +12,20 @@ namespace DG.Tweening {
 
 		/// <summary>Fades the colour's alpha to endValue over duration seconds of game time; 0 sets it at once.</summary>
 		public static void DOFade(this Graphic target, float endValue, float duration) {
-			int id;
-			tweens.TryGetValue(target, out id);
-			tweens[target] = ++id;
+			target.DOKill();
+			int id = tweens[target];
 			if (duration <= 0) {
 				SetAlpha(target, endValue);
 			} else {
 				target.StartCoroutine(Fade(target, id, target.color.a, endValue, duration));
 			}
+		}
+
+		/// <summary>Stops the graphic's running fade where it is.</summary>
+		public static void DOKill(this Graphic target) {
+			int id;
+			tweens.TryGetValue(target, out id);
+			tweens[target] = id + 1;
 		}
 
 		static IEnumerator Fade(Graphic target, int id, float from, float to, float duration) {
