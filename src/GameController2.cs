@@ -355,7 +355,7 @@ public class GameController2 : MonoBehaviour {
         }
 
         // This check assumes currentMission is set whenever gamestate is Mission.
-        if (gamestate == Gamestate.Mission && currentMission.GetComponent<MissionDefinition>().timeToWin == 0)
+        if (gamestate == Gamestate.Mission && currentMission.GetComponent<MissionDefinition>().timeToWin <= 0)
         {
             return true;
         }
