@@ -28,7 +28,7 @@ public class Mission : MonoBehaviour {
     void Awake()
     {
         // links for reference
-        guiCtrl = GameObject.FindGameObjectWithTag(Constants.MAIN_TAG).GetComponent<GuiController2>(); ;
+        guiCtrl = GameObject.FindGameObjectWithTag(Constants.MAIN_TAG).GetComponent<GuiController2>();
         gameCtrl = GameObject.FindGameObjectWithTag(Constants.MAIN_TAG).GetComponent<GameController2>();
         // Only the first object tagged as player is found, at Awake time.
         carStuffs = GameObject.FindGameObjectWithTag(Constants.PLAYER_TAG).GetComponent<CarStuffs>();
