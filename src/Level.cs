@@ -36,7 +36,7 @@ public class Level : MonoBehaviour {
 
 	// button of the game level is clicked
 	public void OnBtnLevel(){
-		GameObject.FindGameObjectWithTag ("MAIN").SendMessage ("OnBtnLevelPressed", gameObject);  
+		GameObject.FindGameObjectWithTag (Constants.MAIN_TAG).SendMessage ("OnBtnLevelPressed", gameObject);  
 	}
 
 }
