@@ -79,10 +79,9 @@ public class GarageController : MonoBehaviour {
     //    buy button clicked
     public void OnBtnBuy()
     {
-        int money2 = money.GetMoney();
         int car_price = carList[curCarIndex].GetComponent<CarLocked>().carPrice;
         // Only opens the confirm dialog; the money is taken in PlayerBuyCar.
-        if ( money2 >= car_price)
+        if (money.GetMoney() >= car_price)
         {
             guiController.ShowDialogBuying();
         }
