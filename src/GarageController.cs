@@ -148,11 +148,11 @@ public class GarageController : MonoBehaviour {
 
             // The key is the prefix plus the index, e.g. index 3 reads the prefix followed by "3";
             // 1 means bought.
-            int saveCarIndex = PlayerPrefs.GetInt(Constants.OPEN_CAR_PREF + string.Empty + curCarIndex, 0);
+            int carBought = PlayerPrefs.GetInt(Constants.OPEN_CAR_PREF + string.Empty + curCarIndex, 0);
 
             // Only a car locked in the Inspector can be unlocked by the pref; one never locked
             // stays open.
-            carLock.carLocked = saveCarIndex == 0 ? true : false;
+            carLock.carLocked = carBought == 0;
 
         }
 
